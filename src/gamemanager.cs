@@ -81,9 +81,8 @@ public class GameManager : MonoBehaviour
     }
     public void ChangePhase(SocketIOEvent e)
     {
-        // Logs the previous state, since the new phase is read on the next line.
-        Debug.Log("Changing state to " + state);
         state = e.data["phase"].str;
+        Debug.Log("Changing state to " + state);
         // Each phase hides only the screen of the phase before it, so phases are expected to
         // arrive in this order; an unknown phase changes no screen.
         switch(state)
