@@ -56,12 +56,14 @@ public static class Program
     public static void Main()
     {
         var m = Build();
+        var socket = GameObject.Find("SocketIO").GetComponent<SocketIOComponent>();
+        var room = GameObject.Find("RoomCode").GetComponent<TextMeshProUGUI>();
         for (var line = ""; line != null; line = Console.ReadLine())
         {
             if (line != "")
-                GameObject.Find("SocketIO").GetComponent<SocketIOComponent>().Receive(line);
+                socket.Receive(line);
             Frame();
-            Console.WriteLine($"screen: {string.Join(", ", screens.Where(g => g.activeSelf).Select(g => g.name))} | room: {GameObject.Find("RoomCode").GetComponent<TextMeshProUGUI>().text} | score: {m.scoreText.text} | {m.winnerText.text}");
+            Console.WriteLine($"screen: {string.Join(", ", screens.Where(g => g.activeSelf).Select(g => g.name))} | room: {room.text} | score: {m.scoreText.text} | {m.winnerText.text}");
             if (ShownCard() is Card c)
                 Console.WriteLine($"card: {c.nameText.text} - {c.flavorText.text} | {c.artImage.sprite.name}, {c.frameImage.sprite.name} | at {c.transform.localPosition}, tilt {c.transform.eulerAngles.z}");
         }
