@@ -47,8 +47,7 @@ public class GameManager : MonoBehaviour
     void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         Debug.Log("loaded!!!!!");
-        GameObject socketml = GameObject.Find("SocketIO");
-        socket = socketml.GetComponent<SocketIOComponent>();
+        socket = GameObject.Find("SocketIO").GetComponent<SocketIOComponent>();
         socket.On("set_code", SetCode);
         socket.On("change_phase", ChangePhase);
         socket.On("show_card", ShowCard);
